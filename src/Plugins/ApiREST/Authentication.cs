@@ -56,6 +56,8 @@ namespace LorbeZo.Security.Plugins.ApiREST
             // every connection in the process.
             ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;
             clientAuth = new RestClient(baseEndpointAuth);
+            // The client's own User-Agent replaces the request's header, so the identity's goes here.
+            clientAuth.UserAgent = applicationIdentity.UserAgent;
         }
 
 

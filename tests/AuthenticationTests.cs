@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using AuthService;
+using LorbeZo.Security;
+using Xunit;
+
+namespace LorbeZo.Security.Tests
+{
+    public class AuthServiceFixture : IDisposable
+    {
+        public AuthServiceFixture()
+        {
+            this.Server = new AuthServer(FreePort(), new Dictionary<string, string> { ["alice"] = "Secret1" }, this.Log);
+            this.Server.Start();
+        }
+
+        public AuthServer Server { get; }
+        public System.IO.StringWriter Log { get; } = new System.IO.StringWriter();
+
+        public void Dispose()
+        {
+            this.Server.Dispose();
+        }
+
+        internal static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+
+    public class AuthenticationTests : IClassFixture<AuthServiceFixture>
+    {
+        private readonly ApplicationIdentity identity = new ApplicationIdentity("Tests/1.0", "TESTS", "1.0");
+        private readonly IAuthentication authentication;
+        private readonly string baseEndpoint;
+        private readonly AuthServiceFixture fixture;
+
+        public AuthenticationTests(AuthServiceFixture fixture)
+        {
+            this.fixture = fixture;
+            this.baseEndpoint = fixture.Server.BaseEndpoint;
+            this.authentication = AuthenticationFactory.Create(this.identity, "item-1", this.baseEndpoint);
+        }
+
+        [Fact]
+        public void SignsInWithIdAndSecretInAnyCaseAndTheTokenValidates()
+        {
+            UserIdentity user = this.authentication.Authenticate(new Credential("ALICE", "sECRET1"));
+
+            Assert.False(string.IsNullOrEmpty(user.Token));
+            Assert.Equal("ALICE", user.UserId);
+            Assert.Same(this.identity, user.ApplicationIdentity);
+            this.authentication.ValidateAccessToken(user.Token, user.UserId);
+            // Every request carries the application's identity, the User-Agent included.
+            Assert.Contains("POST | /api/v2/verify | Tests/1.0 | TESTS | 1.0 | item-1 | ALICE | 200", this.fixture.Log.ToString());
+        }
+
+        [Fact]
+        public void ReportsTheServiceErrorLineForAWrongSecret()
+        {
+            var ex = Assert.Throws<Exception>(() => this.authentication.Authenticate(new Credential("alice", "wrong")));
+            Assert.StartsWith("401 - Invalid credentials", ex.Message);
+        }
+
+        [Fact]
+        public void ReportsTheSubErrorLineForAnEmptyId()
+        {
+            var ex = Assert.Throws<Exception>(() => this.authentication.Authenticate(new Credential("", "Secret1")));
+            Assert.Contains("id -  - must not be empty", ex.Message);
+        }
+
+        [Fact]
+        public void RejectsATokenThatTheServiceNeverIssued()
+        {
+            var ex = Assert.Throws<Exception>(() => this.authentication.ValidateAccessToken("never-issued", "alice"));
+            Assert.StartsWith("401 - Invalid access token", ex.Message);
+        }
+
+        [Fact]
+        public void ReportsTheStatusWhenTheAnswerHasNoBody()
+        {
+            var wrongPath = AuthenticationFactory.Create(this.identity, "item-1", this.baseEndpoint.Replace("/api/v2", "/api/v1"));
+            var ex = Assert.Throws<Exception>(() => wrongPath.Authenticate(new Credential("alice", "Secret1")));
+            Assert.Equal("NotFound - Not Found", ex.Message);
+        }
+
+        [Fact]
+        public void ReportsTheTransportExceptionWhenNothingListens()
+        {
+            var nowhere = AuthenticationFactory.Create(this.identity, "item-1", "http://127.0.0.1:" + AuthServiceFixture.FreePort() + "/api/v2");
+            var ex = Assert.Throws<WebException>(() => nowhere.Authenticate(new Credential("alice", "Secret1")));
+            Assert.Contains("refused", ex.Message);
+        }
+    }
+}
