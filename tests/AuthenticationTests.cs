@@ -97,5 +97,33 @@ namespace LorbeZo.Security.Tests
             var ex = Assert.Throws<WebException>(() => nowhere.Authenticate(new Credential("alice", "Secret1")));
             Assert.Contains("refused", ex.Message);
         }
+
+        [Fact]
+        public void SignsInThroughTheComFace()
+        {
+            var comIdentity = new Interop.ApplicationIdentity();
+            comIdentity.UserAgent = "ComTests/1.0";
+            comIdentity.ApplicationCode = "COMTESTS";
+            comIdentity.ApplicationVersion = "1.0";
+            Interop.IAuthentication comAuthentication = new Interop.AuthenticationFactory().CreateByBaseEndpoint(comIdentity, "item-1", this.baseEndpoint);
+
+            var user = (Interop.UserIdentity)comAuthentication.Authenticate("alice", "Secret1");
+
+            Assert.False(string.IsNullOrEmpty(user.Token));
+            Assert.Equal("alice", user.UserId);
+            Assert.Equal("COMTESTS", user.ApplicationIdentity.ApplicationCode);
+        }
+
+        [Theory]
+        [InlineData(Interop.TargetEnvironmnetType.Production, "auth-service.example")]
+        [InlineData(Interop.TargetEnvironmnetType.Test, "auth-service-test.example")]
+        public void PicksTheServiceByEnvironment(Interop.TargetEnvironmnetType environment, string host)
+        {
+            var comIdentity = new Interop.ApplicationIdentity();
+            Interop.IAuthentication comAuthentication = new Interop.AuthenticationFactory().Create(comIdentity, "item-1", environment);
+
+            var ex = Assert.Throws<WebException>(() => comAuthentication.Authenticate("alice", "Secret1"));
+            Assert.Contains(host + ":443", ex.Message);
+        }
     }
 }
