@@ -21,7 +21,7 @@ comIdentity.UserAgent = "ExampleCom/1.0";
 comIdentity.ApplicationCode = "EXAMPLECOM";
 comIdentity.ApplicationVersion = "1.0";
 LorbeZo.Security.Interop.IAuthentication comAuthentication = factory.CreateByBaseEndpoint(comIdentity, "item-1", baseEndpoint);
-var comUser = (LorbeZo.Security.Interop.UserIdentity)comAuthentication.Authenticate(id, secret);
+LorbeZo.Security.Interop.IUserIdentity comUser = comAuthentication.Authenticate(id, secret);
 Console.WriteLine("COM Token: " + comUser.Token);
 Console.WriteLine("COM UserId: " + comUser.UserId);
 Console.WriteLine("COM ApplicationCode: " + comUser.ApplicationIdentity.ApplicationCode);

@@ -107,7 +107,7 @@ namespace LorbeZo.Security.Tests
             comIdentity.ApplicationVersion = "1.0";
             Interop.IAuthentication comAuthentication = new Interop.AuthenticationFactory().CreateByBaseEndpoint(comIdentity, "item-1", this.baseEndpoint);
 
-            var user = (Interop.UserIdentity)comAuthentication.Authenticate("alice", "Secret1");
+            Interop.IUserIdentity user = comAuthentication.Authenticate("alice", "Secret1");
 
             Assert.False(string.IsNullOrEmpty(user.Token));
             Assert.Equal("alice", user.UserId);

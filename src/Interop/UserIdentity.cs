@@ -13,12 +13,9 @@ namespace LorbeZo.Security.Interop
     {
         ApplicationIdentity ApplicationIdentity { get; }
         string Token { get; }
+        string UserId { get; }
     }
 
-    /// <summary>
-    /// UserId is not declared on IUserIdentity, so clients bound to the default interface cannot
-    /// reach it.
-    /// </summary>
     [System.Runtime.InteropServices.ComVisible(true)]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.ComDefaultInterface(typeof(IUserIdentity))]
