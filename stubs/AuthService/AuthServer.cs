@@ -73,11 +73,12 @@ namespace AuthService
         private (int, JsonObject) Answer(string method, string path, string headerUserId, string body)
         {
             string[] fields;
+            Func<Dictionary<string, string>, (int, JsonObject)> answer;
             switch (method + " " + path)
             {
-                case "POST /api/v2/nonces": fields = new[] { "id" }; break;
-                case "POST /api/v2/tokens": fields = new[] { "id", "digest" }; break;
-                case "POST /api/v2/verify": fields = new[] { "accessToken" }; break;
+                case "POST /api/v2/nonces": fields = new[] { "id" }; answer = this.Nonce; break;
+                case "POST /api/v2/tokens": fields = new[] { "id", "digest" }; answer = this.Token; break;
+                case "POST /api/v2/verify": fields = new[] { "accessToken" }; answer = values => this.Verify(values, headerUserId); break;
                 default: return (404, null);
             }
 
@@ -98,32 +99,39 @@ namespace AuthService
 
             lock (this.nonces)
             {
-                if (path.EndsWith("/nonces"))
-                {
-                    string nonce = Random();
-                    this.nonces[values["id"]] = nonce;
-                    return (200, new JsonObject { ["nonce"] = nonce });
-                }
-                if (path.EndsWith("/tokens"))
-                {
-                    string id = values["id"];
-                    if (!this.users.TryGetValue(id, out string secret) || !this.nonces.TryGetValue(id, out string nonce)
-                        || Sha256(Sha256(id.ToLower() + secret.ToLower()) + nonce) != values["digest"])
-                    {
-                        return Error(401, "Invalid credentials", null);
-                    }
-                    this.nonces.Remove(id);
-                    string accessToken = Random();
-                    this.tokens[accessToken] = id;
-                    return (200, new JsonObject { ["accessToken"] = accessToken, ["refreshToken"] = Random(), ["tokenType"] = "Bearer" });
-                }
-                if (this.tokens.TryGetValue(values["accessToken"], out string owner)
-                    && string.Equals(owner, headerUserId, StringComparison.OrdinalIgnoreCase))
-                {
-                    return (200, null);
-                }
-                return Error(401, "Invalid access token", null);
+                return answer(values);
             }
+        }
+
+        private (int, JsonObject) Nonce(Dictionary<string, string> values)
+        {
+            string nonce = Random();
+            this.nonces[values["id"]] = nonce;
+            return (200, new JsonObject { ["nonce"] = nonce });
+        }
+
+        private (int, JsonObject) Token(Dictionary<string, string> values)
+        {
+            string id = values["id"];
+            if (!this.users.TryGetValue(id, out string secret) || !this.nonces.TryGetValue(id, out string nonce)
+                || Sha256(Sha256(id.ToLower() + secret.ToLower()) + nonce) != values["digest"])
+            {
+                return Error(401, "Invalid credentials", null);
+            }
+            this.nonces.Remove(id);
+            string accessToken = Random();
+            this.tokens[accessToken] = id;
+            return (200, new JsonObject { ["accessToken"] = accessToken, ["refreshToken"] = Random(), ["tokenType"] = "Bearer" });
+        }
+
+        private (int, JsonObject) Verify(Dictionary<string, string> values, string headerUserId)
+        {
+            if (this.tokens.TryGetValue(values["accessToken"], out string owner)
+                && string.Equals(owner, headerUserId, StringComparison.OrdinalIgnoreCase))
+            {
+                return (200, null);
+            }
+            return Error(401, "Invalid access token", null);
         }
 
         private static (int, JsonObject) Error(int status, string message, JsonArray subErrors)
@@ -143,12 +151,12 @@ namespace AuthService
 
         private static string Random()
         {
-            return Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLower();
+            return Convert.ToHexStringLower(RandomNumberGenerator.GetBytes(16));
         }
 
         private static string Sha256(string text)
         {
-            return Convert.ToHexString(SHA256.HashData(Encoding.Latin1.GetBytes(text))).ToLower();
+            return Convert.ToHexStringLower(SHA256.HashData(Encoding.Latin1.GetBytes(text)));
         }
     }
 }
