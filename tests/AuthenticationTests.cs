@@ -38,14 +38,12 @@ namespace LorbeZo.Security.Tests
     {
         private readonly ApplicationIdentity identity = new ApplicationIdentity("Tests/1.0", "TESTS", "1.0");
         private readonly IAuthentication authentication;
-        private readonly string baseEndpoint;
         private readonly AuthServiceFixture fixture;
 
         public AuthenticationTests(AuthServiceFixture fixture)
         {
             this.fixture = fixture;
-            this.baseEndpoint = fixture.Server.BaseEndpoint;
-            this.authentication = AuthenticationFactory.Create(this.identity, "item-1", this.baseEndpoint);
+            this.authentication = AuthenticationFactory.Create(this.identity, "item-1", fixture.Server.BaseEndpoint);
         }
 
         [Fact]
@@ -85,7 +83,7 @@ namespace LorbeZo.Security.Tests
         [Fact]
         public void ReportsTheStatusWhenTheAnswerHasNoBody()
         {
-            var wrongPath = AuthenticationFactory.Create(this.identity, "item-1", this.baseEndpoint.Replace("/api/v2", "/api/v1"));
+            var wrongPath = AuthenticationFactory.Create(this.identity, "item-1", this.fixture.Server.BaseEndpoint.Replace("/api/v2", "/api/v1"));
             var ex = Assert.Throws<Exception>(() => wrongPath.Authenticate(new Credential("alice", "Secret1")));
             Assert.Equal("NotFound - Not Found", ex.Message);
         }
@@ -105,7 +103,7 @@ namespace LorbeZo.Security.Tests
             comIdentity.UserAgent = "ComTests/1.0";
             comIdentity.ApplicationCode = "COMTESTS";
             comIdentity.ApplicationVersion = "1.0";
-            Interop.IAuthentication comAuthentication = new Interop.AuthenticationFactory().CreateByBaseEndpoint(comIdentity, "item-1", this.baseEndpoint);
+            Interop.IAuthentication comAuthentication = new Interop.AuthenticationFactory().CreateByBaseEndpoint(comIdentity, "item-1", this.fixture.Server.BaseEndpoint);
 
             Interop.IUserIdentity user = comAuthentication.Authenticate("alice", "Secret1");
 
