@@ -88,6 +88,31 @@ namespace LorbeZo.Security.Tests
             Assert.Equal("NotFound - Not Found", ex.Message);
         }
 
+        [Theory]
+        [InlineData("<html><body>502 Bad Gateway</body></html>")]
+        [InlineData("null")]
+        public void ReportsTheStatusWhenTheBodyIsNotTheErrorJson(string body)
+        {
+            using (var proxy = new HttpListener())
+            {
+                int port = AuthServiceFixture.FreePort();
+                proxy.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                proxy.Start();
+                proxy.BeginGetContext(result =>
+                {
+                    var response = proxy.EndGetContext(result).Response;
+                    response.StatusCode = 502;
+                    byte[] bytes = System.Text.Encoding.UTF8.GetBytes(body);
+                    response.OutputStream.Write(bytes, 0, bytes.Length);
+                    response.Close();
+                }, null);
+                var behindProxy = AuthenticationFactory.Create(this.identity, "item-1", "http://127.0.0.1:" + port + "/api/v2");
+
+                var ex = Assert.Throws<Exception>(() => behindProxy.Authenticate(new Credential("alice", "Secret1")));
+                Assert.Equal("BadGateway - Bad Gateway", ex.Message);
+            }
+        }
+
         [Fact]
         public void ReportsTheTransportExceptionWhenNothingListens()
         {

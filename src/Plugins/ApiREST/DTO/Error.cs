@@ -17,9 +17,19 @@ namespace LorbeZo.Security.Plugins.ApiREST.DTO
         public string timestamp;
         public System.Collections.Generic.List<SubError> subErrors;
 
+        /// <summary>
+        /// Null when the body is not JSON, such as a proxy's error page.
+        /// </summary>
         internal static Error FromJson(string json)
         {
-            return SerializerFactory<Error>.Create(LorbeZo.Security.Serialization.SerializerType.Json).Deserialize(json);
+            try
+            {
+                return SerializerFactory<Error>.Create(LorbeZo.Security.Serialization.SerializerType.Json).Deserialize(json);
+            }
+            catch (Newtonsoft.Json.JsonException)
+            {
+                return null;
+            }
         }
 
         /// <summary>
@@ -51,11 +61,10 @@ namespace LorbeZo.Security.Plugins.ApiREST.DTO
         {
             Exception exeption = null;
 
-            // A non-empty body is assumed to be the error JSON; any other body fails in
-            // deserialization instead.
-            if (!String.IsNullOrEmpty(response.Content))
+            // A body that is not the error JSON, or a literal null, falls through to the other sources.
+            var error = String.IsNullOrEmpty(response.Content) ? null : Error.FromJson(response.Content);
+            if (error != null)
             {
-                var error = Error.FromJson(response.Content);
                 string sMsg = error.GetCompleteErrorMessage();
 
                 exeption = new Exception(sMsg);
