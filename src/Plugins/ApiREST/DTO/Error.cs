@@ -71,11 +71,11 @@ namespace LorbeZo.Security.Plugins.ApiREST.DTO
             }
             else if (response.ErrorException != null)
             {
-                exeption = (Exception)response.ErrorException;
+                exeption = response.ErrorException;
             }
             else if (response.ErrorMessage != null)
             {
-                exeption = new Exception((string)response.ErrorMessage);
+                exeption = new Exception(response.ErrorMessage);
             }
             else
             {
