@@ -138,9 +138,7 @@ namespace LorbeZo.Security.Plugins.ApiREST
             NonceRequest nonceRequest = new NonceRequest();
             nonceRequest.id = credential.Id;
 
-            var bodyjSON = nonceRequest.ToJson();
-           
-            request.AddParameter("application/json", bodyjSON, RestSharp.ParameterType.RequestBody);
+            request.AddParameter("application/json", nonceRequest.ToJson(), RestSharp.ParameterType.RequestBody);
 
             RestSharpLogger.WriteRequest(clientAuth, request);
             IRestResponse response = clientAuth.Execute(request);
@@ -199,9 +197,7 @@ namespace LorbeZo.Security.Plugins.ApiREST
             VerifyTokenRequest verifyTokenRequest = new VerifyTokenRequest();
             verifyTokenRequest.accessToken = token;
 
-            var bodyjSON = verifyTokenRequest.ToJson();
-
-            request.AddParameter("application/json", bodyjSON, RestSharp.ParameterType.RequestBody);
+            request.AddParameter("application/json", verifyTokenRequest.ToJson(), RestSharp.ParameterType.RequestBody);
             
             RestSharpLogger.WriteRequest(clientAuth, request);
             IRestResponse response = clientAuth.Execute(request);

@@ -65,9 +65,7 @@ namespace LorbeZo.Security.Plugins.ApiREST.DTO
             var error = String.IsNullOrEmpty(response.Content) ? null : Error.FromJson(response.Content);
             if (error != null)
             {
-                string sMsg = error.GetCompleteErrorMessage();
-
-                exeption = new Exception(sMsg);
+                exeption = new Exception(error.GetCompleteErrorMessage());
             }
             else if (response.ErrorException != null)
             {
